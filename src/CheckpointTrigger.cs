@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CheckpointTrigger : MonoBehaviour {
+
+	public int id;
+
+	/// <summary>
+	/// Only the car collider counts. The order of checkpoints is enforced by FinishTrigger on the
+	/// object named Finish.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.tag == "CarCollider")
+		{
+			GameObject.Find("Finish").GetComponent<FinishTrigger>().SetCheckPointState(id);
+		}
+	}
+}
