@@ -1,0 +1,6 @@
+public enum CheckpointType
+{
+    StartLine,
+    Checkpoint,
+    FinishLine
+}

@@ -1,0 +1,5 @@
+public enum SizeByEnum
+{
+	Width,
+	Height
+}
