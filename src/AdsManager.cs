@@ -77,7 +77,10 @@ public class AdsManager : MonoBehaviour
         if (unityadsGameId != null && !unityadsGameId.Equals(string.Empty))
             UnityEngine.Advertisements.Advertisement.Initialize(unityadsGameId, false);
         if (adcolonyAppId != null && !adcolonyAppId.Equals(string.Empty))
+        {
             AdColony.Configure(bundleVersion, adcolonyAppId, new string[]{adcolonyZone,adcolonyZoneV4VC});
+            AdColony.OnV4VCResult = OnV4VCResult;
+        }
 
         // autoLoadNextScene lets a bootstrap scene set up ads and then move on to levelName.
         if (autoLoadNextScene)

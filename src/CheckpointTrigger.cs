@@ -13,6 +13,8 @@ public class CheckpointTrigger : MonoBehaviour {
 		if(other.tag == "CarCollider")
 		{
 			GameObject.Find("Finish").GetComponent<FinishTrigger>().SetCheckPointState(id);
+			if(GameObject.Find("WrongWayDetector"))
+				GameObject.Find("WrongWayDetector").GetComponent<WrongWayDetector>().SetNextCheckPoint(id);
 		}
 	}
 }

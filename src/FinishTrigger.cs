@@ -13,6 +13,8 @@ public class FinishTrigger : MonoBehaviour {
 	{
 		if(other.tag == "CarCollider" && AllCheckPointsChecked())
 		{
+			if(GameObject.Find("WrongWayDetector"))
+				GameObject.Find("WrongWayDetector").GetComponent<WrongWayDetector>().Off();
 			// Only a positive time is saved and advances the level; otherwise the button offers a
 			// restart.
 			if(GameObject.Find("Timer").GetComponent<Timer>().GetTime() > 0)

@@ -36,14 +36,14 @@ public class OnClickListener : MonoBehaviour
             case 5:
                 Application.LoadLevel(Application.loadedLevelName);
                 break;
-            // Scenes with build index below 4 go back to preview; later ones mark LevelCompleted
-            // and return to the menu.
+            // Scenes with build index below 4 go back to preview; later ones mark the level
+            // complete under the key that Level reads and return to the menu.
             case 6:
                 if (Application.loadedLevel < 4)
                     Application.LoadLevel("PreviewScene");
                 else
                 {
-                    PlayerPrefs.SetInt("LevelCompleted", 1);
+                    PlayerPrefs.SetInt(Application.loadedLevelName + "Complete", 1);
                     Application.LoadLevel("MainMenuScene");
                 }
                 break;
