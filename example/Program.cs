@@ -125,7 +125,7 @@ static class Program
                 case "turn": car.transform.parent.rotation = new Quaternion(0, 1, 0, 0) * car.transform.parent.rotation; break;
                 default: Console.WriteLine("unknown act: " + line); continue;
             }
-            Engine.Frame();
+            Engine.Run(2 / 30f); // the act's frame, and the first frame of a scene that it loads
             Show(line);
         }
     }
