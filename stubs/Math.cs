@@ -9,7 +9,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
-        public override string ToString() => $"({x:0.#}, {y:0.#})";
     }
 
     public struct Vector3
@@ -56,7 +55,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public bool Contains(Vector2 point) => point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
-        public override string ToString() => $"({x:0.#}, {y:0.#}, {width:0.#} x {height:0.#})";
     }
 
     public struct Color
