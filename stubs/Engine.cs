@@ -86,8 +86,7 @@ namespace UnityEngine
             HasQuit = false; OpenedUrl = null;
         }
 
-        static List<MonoBehaviour> Live() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        static List<MonoBehaviour> Live() => Components<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         internal static void LoadLevel(string name)
         {
