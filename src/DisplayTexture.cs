@@ -157,6 +157,7 @@ public class DisplayTexture : MonoBehaviour {
 
 		texture_Name = _texture_Name;
 		InitTexture();
+		CalcParams();
 	}
 	#endregion
 

@@ -204,21 +204,24 @@ public class FrontEndTests : GameTest
     [Fact]
     public void Textures_are_sized_and_placed_in_percent_of_the_screen_or_their_parent_and_buttons_by_their_pixels()
     {
-        DisplayTexture panel = null, child = null;
+        DisplayTexture panel = null, child = null, empty = null;
         Engine.AddScene("MainMenuScene", () =>
         {
             Managers();
             panel = Texture("Panel", "loading");
             panel.posPercentX = 50;
             child = Texture("Child", "btn_go");
+            empty = Texture("Empty", "");
             (child.sizePercent, child.posPercentX) = (50, 50);
             var button = Button("Button", 0);
             (button.sizeBy, button.sizePercent, button.posPercentX, button.posPercentY) = (SizeByEnum.Height, 50, 25, 50);
         });
         Engine.Frame();
         child.SetParent(panel.transform);
+        empty.SetTexture("wrong_way");
         Engine.Frame();
         AssertDrawn("loading", 864, 0, 192, 48);
+        AssertDrawn("wrong_way", 0, 0, 192, 96);
         AssertDrawn("btn_go", 912, 0, 96, 48);
         AssertDrawn("btn_play", 352, 476, 256, 128);
     }
