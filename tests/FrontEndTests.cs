@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Boot, ads, menus, preview and level select: jobs 1 to 9.</summary>
+/// <summary>Boot, ads, menus, preview and level select.</summary>
 public class FrontEndTests : GameTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Races, the HUD, the car and the scenery: jobs 10 to 18.</summary>
+/// <summary>Races, the HUD, the car and the scenery.</summary>
 public class RaceTests : GameTest
 {
     static readonly Quaternion back = new Quaternion(0, 1, 0, 0);
